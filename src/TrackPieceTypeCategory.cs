@@ -1,0 +1,7 @@
+public enum TrackPieceTypeCategory {
+  kTrackPieceCategoryNormal,
+  kTrackPieceCategoryEnvironmentTransitionStart,
+  kTrackPieceCategoryEnvironmentTransitionEnd,
+  kTrackPieceCategoryEnvironmentSetTransitionStart,
+  kTrackPieceCategoryEnvironmentSetTransitionEnd,
+}

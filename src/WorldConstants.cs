@@ -1,0 +1,10 @@
+namespace SharedData.World
+{
+  public static class WorldConstants
+  {
+    public enum Environment {
+      StandardBrick,
+      Balloon,
+    }
+  }
+}
