@@ -134,7 +134,7 @@ namespace UnityEngine
         public static Object Load(string path)
         {
             string file = Application.dataPath + "/Resources/" + path + ".txt";
-            return File.Exists(file) ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
+            return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } : null;
         }
     }
 
