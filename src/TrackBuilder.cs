@@ -232,7 +232,6 @@ public partial class TrackBuilder : MonoBehaviour
 	{
 		TrackPieceTypeDefinition piece = new TrackPieceTypeDefinition();
 		
-		piece = new TrackPieceTypeDefinition();
 		piece.TrackType = TrackPiece.PieceType.kTPBalloonEntrance;
 		piece.TrackCategory = TrackPieceTypeCategory.kTrackPieceCategoryEnvironmentTransitionStart;
 		// Balloon pieces take the set active when the catalogue is built, so they are not rebuilt
