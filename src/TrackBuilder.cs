@@ -208,9 +208,7 @@ public partial class TrackBuilder : MonoBehaviour
         sw.WriteLine(s);
         sw.Close();
       }
-    } catch(Exception e) {
-      Dictionary<string, string> error = new Dictionary<string, string>();
-      error.Add("Exception", e.ToString());
+    } catch(Exception) {
       // Any write failure, such as a missing folder or a read-only path, ends up as a false return
       // instead of an exception.
       success = false;
