@@ -13,7 +13,7 @@ public class DialyRewardList : MonoBehaviour {
     public void SetAllDailyData() {
         if (datas == null || datas.Length <= 0) {
             // Looked up only when unset; cells come from the first child's subtree.
-            datas = base.transform.GetChild(0).GetComponentsInChildren<DailyData>();
+            datas = transform.GetChild(0).GetComponentsInChildren<DailyData>();
         }
 
         for (int i = 0; i < datas.Length; i++) {
