@@ -14,8 +14,7 @@ public class ForceToBack : MonoBehaviour {
 			// Retries each frame until a UIRoot exists, then places itself once.
 			if ( UIRoot.list == null || UIRoot.list.Count == 0) return;
 			
-			Vector3 pos = new Vector3(0,0,UIRoot.list[0].manualHeight - 1);
-			transform.localPosition = pos;
+			transform.localPosition = new Vector3(0,0,UIRoot.list[0].manualHeight - 1);
 			firstUpdate = false;
 			
 			}
